@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class LimbStretchHack : MonoBehaviour 
+{
+  public void Start () {
+    // Stores the limb's starting local position as its rest pose.
+    startPosition = transform.localPosition;
+    _Transform    = transform;
+  }
+    
+  public void LateUpdate () {
+  }
+
+  private Vector3   startPosition;
+
+  private Transform _Transform;
+}

@@ -9,6 +9,8 @@ public class LimbStretchHack : MonoBehaviour
   }
     
   public void LateUpdate () {
+    // Sets the limb back to its rest pose after the frame has stretched it.
+    _Transform.localPosition = startPosition;
   }
 
   private Vector3   startPosition;

@@ -236,8 +236,9 @@ public class MenuManager : MonoBehaviour
 
             // The run timer and driving keys only work while the in-game HUD is up and the load
             // screen is gone. Time spent counting down or on crash and pause screens is not
-            // counted.
-            if (!_LoadScreen.activeSelf && _GameScreen2.activeSelf)
+            // counted. Skipped in the frame that Escape resumes, so the same press doesn't pause
+            // again.
+            else if (!_LoadScreen.activeSelf && _GameScreen2.activeSelf)
             {
                 // Uses scaled time, so pausing (timeScale 0) freezes the clock and crash
                 // slow-motion slows it.

@@ -86,6 +86,7 @@ public static class Game
     controller.body = body.AddComponent<Rigidbody>();
     body.AddComponent<InputVCR>();
     controller.rearWheel = Obj("RearWheel", body, -0.6f, -0.2f).AddComponent<Rigidbody>();
+    Obj("FrontWheel", body, 0.6f, -0.2f).AddComponent<Rigidbody>();
     var head = Obj("Head", body, 0, 0.8f);
     Box(head, 0.4f, 0.4f).size = Vector3.one * 0.4f;
     head.AddComponent<BodyTrigger>();

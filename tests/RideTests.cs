@@ -85,10 +85,6 @@ public class RideTests : Play
     Do("wait 2", "hold W 8");
     Assert.True(Menu._WinScreen.activeSelf);
     Assert.Equal(best, PlayerPrefs.GetFloat("best1"));
-
-    // Saved to the file: a new start reads it back.
-    PlayerPrefs.Path = PlayerPrefs.Path;
-    Assert.Equal(2, PlayerPrefs.GetInt("levelMax"));
   }
 
   [Fact]

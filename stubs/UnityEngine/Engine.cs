@@ -139,7 +139,7 @@ namespace UnityEngine
     }
 
     /// <summary>Calls the script's method of that name, if it has one; what it throws is printed.</summary>
-    public static void Send(Component c, string message, params object[] args)
+    internal static void Send(Component c, string message, params object[] args)
     {
       var key = (c.GetType(), message);
       if (!_Methods.TryGetValue(key, out var m))

@@ -113,10 +113,14 @@ public class RideTests : Play
     Assert.True(ghost.transform.position.x > 5);
     Assert.Equal(0, Rider.x);
 
-    // From a checkpoint, the ghost starts at the play time saved there.
+    // From a checkpoint, the ghost starts at the play time saved there, and so does the next
+    // recording.
     Do("hold W 5.5", "hold A 1.5");
     UntilGo();
-    Assert.InRange(GameObject.Find("QuadBikeGhost").transform.position.x, 55, 70);
+    Assert.InRange(GameObject.Find("QuadBikeGhost").transform.position.x, 57, 61);
+    Do("hold W 1", "hold A 1.5");
+    UntilGo();
+    Assert.InRange(GameObject.Find("QuadBikeGhost").transform.position.x, 57, 61);
   }
 
   [Fact]

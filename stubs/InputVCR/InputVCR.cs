@@ -51,7 +51,7 @@ public class InputVCR : MonoBehaviour
       Vector3 p = transform.position;
       Quaternion r = transform.rotation;
       var values = new[] { currentTime, p.x, p.y, p.z, r.x, r.y, r.z, r.w };
-      _Recorded.Append(string.Join(" ", values.Select(v => v.ToString("0.###", CultureInfo.InvariantCulture)))).Append(';');
+      _Recorded.Append(string.Join(" ", values.Select(v => v.ToString(CultureInfo.InvariantCulture)))).Append(';');
       return;
     }
     // Shows the last frame noted at or before the current time.

@@ -25,7 +25,7 @@ public class MenuTests : Play
   {
     Begin(gameName);
     Assert.Equal(1, PlayerPrefs.GetInt("levelMax"));
-    Assert.Equal(title, GameObject.Find(title == "MTTitle" ? "MTTitle" : "ATVTitle")?.name);
+    Assert.True(GameObject.Find(title));
     Assert.False(GameObject.Find(title == "MTTitle" ? "ATVTitle" : "MTTitle"));
     Assert.Equal(vehicle, Menu._MotorCyclePrefab.GetComponent<Motorcycle_Controller>().body.name);
     Assert.Equal(vehicle + "Ghost", Menu._PlayButton.playbackCharacterPrefab.name);

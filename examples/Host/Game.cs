@@ -156,12 +156,15 @@ public static class Game
     menu._NumLevels = new[] { 10, 10 };
 
     foreach (var panel in Layout)
-      foreach (var field in panel.Split(' ').Skip(1))
-        Fill(menu, typeof(MenuManager).GetField(field), Fill(menu, typeof(MenuManager).GetField(panel.Split(' ')[0]), canvas));
+    {
+      var names = panel.Split(' ');
+      var panelObject = Fill(menu, typeof(MenuManager).GetField(names[0]), canvas);
+      foreach (var name in names.Skip(1))
+        Fill(menu, typeof(MenuManager).GetField(name), panelObject);
+      panelObject.SetActive(names[0] == "_LoginPanel");
+    }
     foreach (var field in typeof(MenuManager).GetFields(BindingFlags.Public | BindingFlags.Instance))
       Fill(menu, field, canvas);
-    foreach (var panel in Layout)
-      ((GameObject)typeof(MenuManager).GetField(panel.Split(' ')[0]).GetValue(menu)).SetActive(panel.StartsWith("_LoginPanel"));
     menu._GameScreen1.AddComponent<CanvasGroup>();
     menu._MusicAudioSource.volume = 0;
     menu._SoundLabel.text = "Sound: On";

@@ -37,7 +37,7 @@ namespace UnityEngine
     /// <summary>What Resources.Load finds, by name.</summary>
     public static Dictionary<string, Object> Assets = new Dictionary<string, Object>();
 
-    public static int frameCount;
+    internal static int frameCount;
 
     /// <summary>Keeps a built tree as a prefab: it doesn't run and Find doesn't see it.</summary>
     public static GameObject Prefab(GameObject root)

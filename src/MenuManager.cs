@@ -400,7 +400,8 @@ public class MenuManager : MonoBehaviour
 
     /// <summary>
     /// A press shorter than 1 second reloads from the last checkpoint. A longer hold drops the
-    /// checkpoint first. The timer goes back to -1 so Update stops counting.
+    /// checkpoint first; if Update already restarted the course (timer -1), nothing more loads.
+    /// The timer goes back to -1 so Update stops counting.
     /// </summary>
     public void RestartButtonEnd()
     {
@@ -408,7 +409,7 @@ public class MenuManager : MonoBehaviour
         {
             RestartCourse();
         }
-        else
+        else if (_RestartTimer >= 0)
         {
             Restart();
         }

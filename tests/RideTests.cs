@@ -95,10 +95,13 @@ public class RideTests : Play
     UntilGo();
     Assert.Equal(60, Rider.x);
 
-    Do("RestartButtonStart", "wait 1.5");
+    // Releasing after the hold has restarted the course loads nothing more.
+    Do("RestartButtonStart", "wait 1.5", "RestartButtonEnd");
     UntilGo();
     Assert.Equal(0, Rider.x);
     Assert.False(PlayerPrefs.HasKey("CheckPoint1"));
+    Do("wait 1");
+    Assert.Single(GameObject.FindGameObjectsWithTag("Level"));
   }
 
   [Fact]

@@ -6,7 +6,7 @@ public class FanController : MonoBehaviour
   {
     if (other.tag == "Player")
     {
-      other.GetComponent<Rigidbody>().AddForce(transform.up * _Strength * Time.deltaTime);
+      other.GetComponentInParent<Rigidbody>().AddForce(transform.up * _Strength * Time.deltaTime);
     }
   }
 

@@ -137,10 +137,14 @@ public class RideTests : Play
     Do("wait 0.5");
     Assert.True(body.velocity.x > 12);
 
+    // The fan lifts the rider by a Player collider that sits on a child of the body.
+    body.tag = "Untagged";
+    GameObject.Find("Head").tag = "Player";
     body.transform.position = new Vector3(27, 0.5f, 0);
     body.velocity = new Vector3(4, 0, 0);
     Do("wait 1");
     Assert.True(Rider.y > 1);
+    body.tag = "Player";
 
     Assert.False(GameObject.Find("Ramp"));
     body.transform.position = new Vector3(38.5f, 0.5f, 0);

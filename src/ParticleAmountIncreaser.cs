@@ -19,9 +19,9 @@ public class ParticleAmountIncreaser : MonoBehaviour
 
   void Update()
   {
-    // Grows by 10 per second while the framerate holds 90% of the minimum; a minimum of 20 needs
-    // 18 fps.
-    if (Singleton<FramerateCounter>.Instance.currentFrameRate >= 0.9 * Singleton<AutoQualityChooser>.Instance.settings.minAcceptableFramerate)
+    // Grows by 10 per second while the framerate holds the minimum, so it never grows while the
+    // quality is being lowered.
+    if (Singleton<FramerateCounter>.Instance.currentFrameRate >= Singleton<AutoQualityChooser>.Instance.settings.minAcceptableFramerate)
     {
       particles.emissionRate  += Time.deltaTime * 10;
     }

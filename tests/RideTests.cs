@@ -184,10 +184,11 @@ public class RideTests : Play
     Assert.True(particles.emissionRate > 10);
     Assert.Equal(QualitySettings.names.Length - 1, QualitySettings.GetQualityLevel());
 
-    Game.Wait(6, 1 / 10f);
+    // Just under the minimum of 20, quality drops and the particles stop growing.
+    Game.Wait(6, 1 / 19f);
     Assert.Equal(QualitySettings.names.Length - 2, QualitySettings.GetQualityLevel());
     float rate = particles.emissionRate;
-    Game.Wait(1, 1 / 10f);
+    Game.Wait(1, 1 / 19f);
     Assert.Equal(rate, particles.emissionRate);
   }
 }

@@ -50,8 +50,7 @@ public class LevelButtonScript : MonoBehaviour
       if (Idnet.User.Current.BestScore > 0)
       {
         // This score is in milliseconds, so 83456 becomes 01:23:45.
-        float ms1    = (Idnet.User.Current.BestScore / 1000f);
-        TimeSpan time = TimeSpan.FromSeconds(ms1);
+        TimeSpan time = TimeSpan.FromSeconds(Idnet.User.Current.BestScore / 1000f);
 
         // _Text is unset until SetLevelNumber has run.
         if(_Text)

@@ -8,24 +8,24 @@ public class LevelButtonScript : MonoBehaviour
   {
     _Text       = GetComponentInChildren<Text>();
 
-    LevelName   = levelNumber;
+    LevelNumber = levelNumber;
     LevelLocked = true;
 
     // Levels up to the saved levelMax unlock. With no key, GetInt gives 0, so every level above 0
     // stays locked.
-    if(LevelName  <= PlayerPrefs.GetInt("levelMax"))
+    if(LevelNumber <= PlayerPrefs.GetInt("levelMax"))
       LevelLocked = false;
     
     if (!LevelLocked)
     {
-      _Text.text = "Level " + LevelName;
+      _Text.text = "Level " + LevelNumber;
       _Text.color = Color.white;
 
-      if (PlayerPrefs.HasKey("best" + LevelName))
+      if (PlayerPrefs.HasKey("best" + LevelNumber))
       {
         // Best is in seconds and shown as minutes:seconds:hundredths. 83.456 s gives 01:23:45.
         // Whole hours are not shown.
-        var time = TimeSpan.FromSeconds(PlayerPrefs.GetFloat("best" + LevelName));
+        var time = TimeSpan.FromSeconds(PlayerPrefs.GetFloat("best" + LevelNumber));
         _Text.text += " - " + string.Format ("{0:D2}:{1:D2}:{2:D2}", time.Minutes, time.Seconds, time.Milliseconds / 10);
         _Text.color = Color.cyan;
       }
@@ -36,7 +36,7 @@ public class LevelButtonScript : MonoBehaviour
     }
     else
     {
-      _Text.text    = "Level " + LevelName + " - Locked";
+      _Text.text    = "Level " + LevelNumber + " - Locked";
       _Text.color   = Color.red;
     }
   }
@@ -79,11 +79,11 @@ public class LevelButtonScript : MonoBehaviour
     MenuManager.Instance.PlayButtonSound();
 
     if(!LevelLocked)
-      MenuManager.Instance.LoadLevel(LevelName);
+      MenuManager.Instance.LoadLevel(LevelNumber);
   }
 
 
-  public int LevelName;
+  public int LevelNumber;
 
   private Text _Text;
 

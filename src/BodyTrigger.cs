@@ -35,7 +35,7 @@ public class BodyTrigger : MonoBehaviour
       MenuManager.Instance.Finished();
     }
     else //if player crashes
-    if ((collider.gameObject.tag == "Untagged" || collider.gameObject.tag == "Ground"))
+    if (collider.gameObject.tag == "Untagged" || collider.gameObject.tag == "Ground")
     {
       // Untagged or Ground contacts count as crashes; the hit object's animation is stopped.
       Animation anim = collider.GetComponent<Animation>();

@@ -249,7 +249,7 @@ public class MenuManager : MonoBehaviour
                     System.TimeSpan t = System.TimeSpan.FromSeconds(_LevelTimer);
                     // Shows minutes:seconds:hundredths. For example, 75.456 s gives TimeSpan 1 min
                     // 15 s 456 ms, which shows as "01:15:45".
-                    _TimeLabel.text = "" + string.Format("{0:D2}:{1:D2}:{2:D2}", t.Minutes, t.Seconds, t.Milliseconds / 10);
+                    _TimeLabel.text = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Minutes, t.Seconds, t.Milliseconds / 10);
                 }
 
                 if (_FinishTransform && _PlayerTransform)
@@ -563,7 +563,7 @@ public class MenuManager : MonoBehaviour
         _LevelLabel.text = "Level " + _LevelNumber;
 
         System.TimeSpan t = System.TimeSpan.FromSeconds(_LevelTimer);
-        _TimeLabel.text = "" + string.Format("{0:D2}:{1:D2}:{2:D2}", t.Minutes, t.Seconds, t.Milliseconds / 10);
+        _TimeLabel.text = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Minutes, t.Seconds, t.Milliseconds / 10);
 
         _Crashed = false;
         CameraController.Instance._CameraSpline = GameObject.Find("CameraSpline").GetComponent<Spline>();
